@@ -103,6 +103,27 @@ private	AudioInterfaceBase		mic;
 	
 	
 	
+	public virtual void Start()
+	{
+		// The levels are decibels on the iPhone and amplitudes elsewhere.
+		if (Application.platform == RuntimePlatform.IPhonePlayer) {
+			m_RecordingTriggerLevel	= m_RecordingTriggerLevelIPhone;
+			m_RecordingStopLevel	= m_RecordingStopLevelIPhone;
+		}
+		else if (Application.platform == RuntimePlatform.Android) {
+			m_RecordingTriggerLevel	= m_RecordingTriggerLevelAndroid;
+			m_RecordingStopLevel	= m_RecordingStopLevelAndroid;
+		}
+		else {
+			m_RecordingTriggerLevel	= m_RecordingTriggerLevelEditor;
+			m_RecordingStopLevel	= m_RecordingStopLevelEditor;
+		}
+		
+		mic = gameObject.AddComponent<AudioInterfaceBase>();
+		
+		StartCoroutine(StartListening());
+	}
+	
 	// Update is called once per frame	
 	public virtual void Update () 
 	{
