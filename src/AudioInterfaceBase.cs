@@ -47,11 +47,11 @@ public class AudioInterfaceBase : MonoBehaviour {
 		if (!keep) return;
 		
 		int		start		= (int)(startTime * frequency);
-		int		length		= (end - start + m_Buffer.samples) % m_Buffer.samples;
-		if (!bRecording || length == 0) {
+		if (!bRecording || end == start) {
 			SendMessage("OnRecordFailed", "");
 			return;
 		}
+		int		length		= (end - start + m_Buffer.samples) % m_Buffer.samples;
 		float[] samples = new float[length];
 		m_Buffer.GetData(samples, start);
 		m_Recording = AudioClip.Create("recording", length, 1, frequency, false);
