@@ -46,7 +46,7 @@ public class AudioInterfaceBase : MonoBehaviour {
 		Microphone.End(null);
 		if (!keep) return;
 		
-		int		start		= (int)(startTime * frequency);
+		int		start		= Mathf.RoundToInt(startTime * frequency);
 		if (!bRecording || end == start) {
 			SendMessage("OnRecordFailed", "");
 			return;

@@ -172,6 +172,10 @@ namespace UnityEngine {
 			return Math.Max(a, b);
 		}
 
+		public static int RoundToInt(float value) {
+			return (int)Math.Round(value);
+		}
+
 		public static float Log10(float value) {
 			return (float)Math.Log10(value);
 		}
