@@ -80,14 +80,9 @@ namespace UnityEngine {
 	}
 
 	public class ParticleEmitter : Component {
-		bool emitting;
-
+		// The scripts only switch it; nothing reads it back.
 		public bool emit {
-			get { return emitting; }
-			set {
-				emitting = value;
-				Console.WriteLine("[particles] " + name + " emit " + value);
-			}
+			set { Console.WriteLine("[particles] " + name + " emit " + value); }
 		}
 	}
 
