@@ -304,6 +304,8 @@ private	AudioInterfaceBase		mic;
 						fartGas.particleEmitter.emit = true;
 						 						
 						
+						temp	= Random.Range(0, fartAnims.Length);
+						
 						// fartAudio needs at least as many entries as fartAudioName.
 						temp1	= Random.Range(0, fartAudioName.Length);		
 						
@@ -517,10 +519,11 @@ private	AudioInterfaceBase		mic;
 				StopRecording();
 		}
 		else if (m_eState == E_SKOONIE_STATE.E_RECORDING_MIMIC) {
-			// The mimic recording has the same cap as a manual one.
+			// The mimic recording stops when the sound falls below the stop level, or at the same
+			// cap as a manual one.
 			m_Timer  = 0;
 			float	fLevel	= mic.GetLevel();
-			if (m_fRecordingTime > maxRecordTime)			
+			if (fLevel < m_RecordingStopLevel || m_fRecordingTime > maxRecordTime)			
 				StopRecording();
 		}	
 	}

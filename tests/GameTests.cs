@@ -135,11 +135,11 @@ public class GameTests {
 	[InlineData(RuntimePlatform.OSXEditor, "0.05", "0.5")]
 	[InlineData(RuntimePlatform.IPhonePlayer, "0.02", "0.05")]
 	[InlineData(RuntimePlatform.Android, "0.005", "0.05")]
-	public void SoundAboveThePlatformsTriggerLevelIsMimicked(RuntimePlatform platform, string quiet, string loud) {
+	public void SoundAboveThePlatformsTriggerLevelIsMimickedUntilItStops(RuntimePlatform platform, string quiet, string loud) {
 		Assert.DoesNotContain("E_RECORDING_MIMIC", Play("wait 1; say " + quiet + " 1", platform));
 		string text = Then("say " + loud + " 1; wait 5");
 		Assert.Contains("new state = E_RECORDING_MIMIC", text);
-		Assert.Matches(@"plays recording \(5.0\d s\)", text);
+		Assert.Matches(@"plays recording \(1\.[01]\d s\)", text);
 	}
 
 	[Fact]
