@@ -170,9 +170,8 @@ private	AudioInterfaceBase		mic;
 					skoonieTarget.audio.loop=false;
 					
                     func	= Random.Range(0, funAnims.Length);
-    				temp	= func;
 					
-					skoonieTarget.audio.clip	= funAudio[temp];
+					skoonieTarget.audio.clip	= funAudio[func];
 	    			skoonieTarget.audio.Play();					
 
                  
@@ -183,7 +182,7 @@ private	AudioInterfaceBase		mic;
 						skoonieTarget.animation.CrossFade("sittingIdle",0.5f);
 					}
 					else {
-						skoonieTarget.audio.clip	= funAudio[temp];
+						skoonieTarget.audio.clip	= funAudio[func];
                         skoonieTarget.audio.Play();
 						skoonieTarget.animation.CrossFade(funAnims[func],0.5f);	
 					}
@@ -211,12 +210,11 @@ private	AudioInterfaceBase		mic;
 					skoonieTarget.audio.loop=false;
 					
                     var func2	= Random.Range(0, funHeadAnims.Length);
-					var temp2	= func2;
 					
 					// Head reactions always play at normal pitch, unlike body taps.
 					skoonieTarget.audio.pitch = 1.0f;					
 					
-					skoonieTarget.audio.clip	= funHeadAudio[temp2];
+					skoonieTarget.audio.clip	= funHeadAudio[func2];
 	    			skoonieTarget.audio.Play();					
 	
 					
@@ -226,7 +224,7 @@ private	AudioInterfaceBase		mic;
 						skoonieTarget.animation.CrossFade("sittingIdle",0.5f);
 					}
 					else {
-						skoonieTarget.audio.clip	= funHeadAudio[temp2];
+						skoonieTarget.audio.clip	= funHeadAudio[func2];
                         skoonieTarget.audio.Play();
 						skoonieTarget.animation.CrossFade(funHeadAnims[func2],0.5f);	
 					}
