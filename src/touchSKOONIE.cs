@@ -132,9 +132,9 @@ private	AudioInterfaceBase		mic;
       // have at least one entry.
       int idleINTEGER 	= Random.Range(0, idleAnims.Length);
 
-        int func  = default(int);
-		int temp = default(int);
-		int temp1 = default(int);
+        int funIndex  = 0;
+		int animIndex = 0;
+		int audioIndex = 0;
 		
 		if(Input.GetMouseButton(0))
 		{
@@ -169,9 +169,9 @@ private	AudioInterfaceBase		mic;
 					
 					skoonieTarget.audio.loop=false;
 					
-                    func	= Random.Range(0, funAnims.Length);
+                    funIndex	= Random.Range(0, funAnims.Length);
 					
-					skoonieTarget.audio.clip	= funAudio[func];
+					skoonieTarget.audio.clip	= funAudio[funIndex];
 	    			skoonieTarget.audio.Play();					
 
                  
@@ -182,9 +182,9 @@ private	AudioInterfaceBase		mic;
 						skoonieTarget.animation.CrossFade("sittingIdle",0.5f);
 					}
 					else {
-						skoonieTarget.audio.clip	= funAudio[func];
+						skoonieTarget.audio.clip	= funAudio[funIndex];
                         skoonieTarget.audio.Play();
-						skoonieTarget.animation.CrossFade(funAnims[func],0.5f);	
+						skoonieTarget.animation.CrossFade(funAnims[funIndex],0.5f);	
 					}
 					
 					// CompleteOthers lets the crossfaded reaction finish before the idle clip
@@ -209,12 +209,12 @@ private	AudioInterfaceBase		mic;
 					
 					skoonieTarget.audio.loop=false;
 					
-                    var func2	= Random.Range(0, funHeadAnims.Length);
+                    var headIndex	= Random.Range(0, funHeadAnims.Length);
 					
 					// Head reactions always play at normal pitch, unlike body taps.
 					skoonieTarget.audio.pitch = 1.0f;					
 					
-					skoonieTarget.audio.clip	= funHeadAudio[func2];
+					skoonieTarget.audio.clip	= funHeadAudio[headIndex];
 	    			skoonieTarget.audio.Play();					
 	
 					
@@ -224,9 +224,9 @@ private	AudioInterfaceBase		mic;
 						skoonieTarget.animation.CrossFade("sittingIdle",0.5f);
 					}
 					else {
-						skoonieTarget.audio.clip	= funHeadAudio[func2];
+						skoonieTarget.audio.clip	= funHeadAudio[headIndex];
                         skoonieTarget.audio.Play();
-						skoonieTarget.animation.CrossFade(funHeadAnims[func2],0.5f);	
+						skoonieTarget.animation.CrossFade(funHeadAnims[headIndex],0.5f);	
 					}
 					
 					skoonieTarget.animation.PlayQueued(idleAnims[idleINTEGER], QueueMode.CompleteOthers);	
@@ -256,19 +256,19 @@ private	AudioInterfaceBase		mic;
 							
 						kissTarget.animation.Play();
 						
-						temp	= Random.Range(0, kissAnims.Length);		
+						animIndex	= Random.Range(0, kissAnims.Length);		
 						
-						temp1	= Random.Range(0, kissAudioName.Length);	
+						audioIndex	= Random.Range(0, kissAudioName.Length);	
 						
 						// The clip index is drawn over kissAudioName, so kissAudio and kissAnims
 						// each need at least that many entries.
-						skoonieTarget.audio.clip	= kissAudio[temp1];
+						skoonieTarget.audio.clip	= kissAudio[audioIndex];
             			skoonieTarget.audio.Play();					
 				
 						skoonieTarget.audio.loop=false;
 						
 						
-						skoonieTarget.animation.CrossFade(kissAnims[temp1],0.5f);
+						skoonieTarget.animation.CrossFade(kissAnims[audioIndex],0.5f);
 					
 						StartCoroutine(StartListening());
 					}
@@ -302,20 +302,20 @@ private	AudioInterfaceBase		mic;
 						fartGas.particleEmitter.emit = true;
 						 						
 						
-						temp	= Random.Range(0, fartAnims.Length);
+						animIndex	= Random.Range(0, fartAnims.Length);
 						
 						// fartAudio needs at least as many entries as fartAudioName.
-						temp1	= Random.Range(0, fartAudioName.Length);		
+						audioIndex	= Random.Range(0, fartAudioName.Length);		
 						
 						skoonieTarget.audio.pitch = Random.Range(1.0f - fartPitchRandom, 1.0f + fartPitchRandom);	
 						
 						
-						skoonieTarget.audio.clip	= fartAudio[temp1];
+						skoonieTarget.audio.clip	= fartAudio[audioIndex];
             			skoonieTarget.audio.Play();								
 					
 						skoonieTarget.audio.loop=false;
 						
-						skoonieTarget.animation.CrossFade(fartAnims[temp],0.15f);
+						skoonieTarget.animation.CrossFade(fartAnims[animIndex],0.15f);
 						skoonieTarget.animation.PlayQueued(idleAnims[idleINTEGER]);
 						
 						
@@ -346,20 +346,20 @@ private	AudioInterfaceBase		mic;
 						
 						burpTarget.animation.Play();						
 						
-						temp	= Random.Range(0, burpAnims.Length);	
+						animIndex	= Random.Range(0, burpAnims.Length);	
 						
 						// Both burpAudio and burpAnims are indexed by this value, so each needs at
 						// least burpAudioName.Length entries.
-						temp1	= Random.Range(0, burpAudioName.Length);		
+						audioIndex	= Random.Range(0, burpAudioName.Length);		
 						
 						skoonieTarget.audio.pitch = Random.Range(1.0f - burpPitchRandom, 1.0f + burpPitchRandom);						
 						
-						skoonieTarget.audio.clip	= burpAudio[temp1];
+						skoonieTarget.audio.clip	= burpAudio[audioIndex];
             			skoonieTarget.audio.Play();								
 					
 						skoonieTarget.audio.loop=false;
 						
-						skoonieTarget.animation.CrossFade(burpAnims[temp1],0.15f);					
+						skoonieTarget.animation.CrossFade(burpAnims[audioIndex],0.15f);					
 						skoonieTarget.animation.PlayQueued(idleAnims[idleINTEGER]);
 						
 						
